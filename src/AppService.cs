@@ -321,7 +321,7 @@ public class AppService
         var xParams = new XElement("parameters");
         xParams.Add(new XElement("LanguageOptions", languageOption.ToString()));
         var xDoc = await ws.CallSoapMethod(ServiceUrl, Interface, "GetConditionsUri", xParams);
-        return xDoc.GetString<string?>("Uri", "") ?? "";
+        return xDoc.GetString("Uri", "") ?? "";
     }
 
     /// <summary>
@@ -342,7 +342,7 @@ public class AppService
             {
                 // The response's Name element goes into ListItem.Value and its Value element goes
                 // into ListItem.Text. Each missing element becomes "".
-                var item = new ListItem { Value = x.GetString<string?>("Name", "") ?? "" , Text = x.GetString<string?>("Value", "") ?? "", Enabled=true };
+                var item = new ListItem { Value = x.GetString("Name", "") ?? "" , Text = x.GetString("Value", "") ?? "", Enabled=true };
                 LanguagesItemList.Add(item);
             }
         }
@@ -379,8 +379,8 @@ public class AppService
             {
                 try
                 {
-                    var value = x.GetString<string?>("Name", "") ?? "";
-                    var name = x.GetString<string?>("Value", "") ?? "";
+                    var value = x.GetString("Name", "") ?? "";
+                    var name = x.GetString("Value", "") ?? "";
                     // Dictionary.Add throws on a duplicate key, and the catch skips it, so the
                     // first entry for a name wins. For example, two items both named "OK" keep
                     // only the first text. Two items with no Name both map to "", and only the
@@ -401,7 +401,7 @@ public class AppService
         var xParams = new XElement("parameters");
         xParams.Add(new XElement("LanguageOptions", languageOption.ToString()));
         var xDoc = await ws.CallSoapMethod(ServiceUrl, Interface, "GetSupportUri", xParams);
-        return xDoc.GetString<string?>("Uri", "") ?? "";
+        return xDoc.GetString("Uri", "") ?? "";
     }
 
     #endregion Transfer functions
@@ -534,7 +534,7 @@ public class AppService
         var xDoc = await ws.CallSoapMethod(ServiceUrl, Interface, "UpdateAccount", xParams);
         // A missing UpdateAccountResult yields "", and Enum.Parse throws on "", so a missing
         // element surfaces as an exception.
-        var result = xDoc.GetString<string?>("UpdateAccountResult", "");
+        var result = xDoc.GetString("UpdateAccountResult", "");
         return (UpdateAccountState)Enum.Parse(typeof(UpdateAccountState), result);
     }
 
@@ -660,7 +660,7 @@ public class AppService
         return new DelegatedUploadFileResult
         {
             UploadFileState = (UploadFileState)Enum.Parse(typeof(UploadFileState), xResult.GetString("UploadFileState", "Failed")),
-            Pincode = xResult.GetString<string?>("Pincode", "")
+            Pincode = xResult.GetString("Pincode", "")
         };
     }
 
