@@ -297,7 +297,7 @@ public class AppService
 
             // A missing element gives false. A present value other than "true" or "false" makes
             // bool.Parse throw, and the catch below turns that into false.
-            if (xDoc.TryGetValue("ChangePasswordResult", out string? result))
+            if (xDoc.TryGetValue("ConnectResult", out string? result))
                 return bool.Parse(result ?? "false");
             else
                 return false;
