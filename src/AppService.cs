@@ -349,13 +349,13 @@ public class AppService
         languageTable.LanguageItems = new LanguageItem[LanguagesItemList.Count];
         for (var i = 0; i < LanguagesItemList.Count; i++)
         {
-            // The copy maps ListItem.Value (the response's Name) to LanguageItem.Value and
-            // ListItem.Text (the response's Value) to LanguageItem.Name. The item count and order
+            // The copy maps ListItem.Value (the response's Name) back to LanguageItem.Name and
+            // ListItem.Text (the response's Value) to LanguageItem.Value. The item count and order
             // match the response.
             languageTable.LanguageItems[i] = new LanguageItem
             {
-                Value = LanguagesItemList[i].Value,
-                Name = LanguagesItemList[i].Text
+                Value = LanguagesItemList[i].Text,
+                Name = LanguagesItemList[i].Value
             };
         }
 
