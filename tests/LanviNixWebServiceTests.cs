@@ -1,9 +1,10 @@
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Xml.Linq;
 using lanviNix.Webservice.Classes;
 using lanviNix.Webservice.Tools;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 
 // AppService keeps one static connection, so the tests that set it must not run side by side.
@@ -11,48 +12,50 @@ using Microsoft.Extensions.Logging.Abstractions;
 
 namespace lanviNix.Webservice.Tests;
 
-public class LanviNixWebServiceTests
+public class LanviNixWebServiceTests : IDisposable
 {
-    static (HttpListener, string) Listen()
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}";
-        probe.Stop();
-        var listener = new HttpListener();
-        listener.Prefixes.Add(url + "/");
-        listener.Start();
-        return (listener, url);
-    }
+    record Request(Dictionary<string, string> Headers, string Host, string Path, XElement Envelope);
 
-    static async Task<(HttpListenerRequest, XElement)> Answer(HttpListener listener, int status, string body)
+    // The shared connection keeps the proxy for every later call, so it is cleared after each test.
+    public void Dispose() => _ = new AppService(NullLogger.Instance) { Proxy = null! };
+
+    /// <summary>
+    /// A listener on 127.0.0.1 that keeps each request and answers it with the body given.
+    /// </summary>
+    static async Task<(WebApplication, List<Request>)> Listen(int status, string body)
     {
-        var context = await listener.GetContextAsync();
-        var request = XElement.Load(context.Request.InputStream);
-        context.Response.StatusCode = status;
-        var bytes = Encoding.UTF8.GetBytes($"<s:Envelope xmlns:s=\"{XNS.soap}\"><s:Body>{body}</s:Body></s:Envelope>");
-        await context.Response.OutputStream.WriteAsync(bytes);
-        context.Response.Close();
-        return (context.Request, request);
+        var app = WebApplication.Create(["--urls", "http://127.0.0.1:0", "--Logging:LogLevel:Default", "Warning"]);
+        var requests = new List<Request>();
+        app.MapPost("/{**path}", async (HttpContext context) =>
+        {
+            var envelope = await XElement.LoadAsync(context.Request.Body, LoadOptions.None, context.RequestAborted);
+            requests.Add(new Request(context.Request.Headers.ToDictionary(h => h.Key, h => h.Value.ToString()),
+                context.Request.Host.Host, context.Request.Path, envelope));
+            return Results.Content($"<s:Envelope xmlns:s=\"{XNS.soap}\"><s:Body>{body}</s:Body></s:Envelope>", "text/xml", statusCode: status);
+        });
+        await app.StartAsync();
+        return (app, requests);
     }
 
     [Fact]
     public async Task ACallCarriesTheActionParametersAndSettings()
     {
-        var (listener, url) = Listen();
-        using var _ = listener;
+        var (listener, requests) = await Listen(200,
+            $"<ChangePasswordResponse xmlns=\"{XNS.tempuri}\"><ChangePasswordResult>InvalidCurrentPassword</ChangePasswordResult></ChangePasswordResponse>");
+        await using var _ = listener;
         var service = new AppService(NullLogger.Instance)
         {
-            BaseUrl = url, AppKey = "app-key", UserName = "app-user", Token = "app-token", Version = "2.1", AppId = "app-id",
-            Application = "mobile", DeviceID = "device-7", Language = "NL", AppProxyToken = "proxy-token", Timeout = 5
+            BaseUrl = "http://appservice.test", Proxy = new WebProxy(listener.Urls.First()), AppKey = "app-key", UserName = "app-user",
+            Token = "app-token", Version = "2.1", AppId = "app-id", Application = "mobile", DeviceID = "device-7", Language = "NL",
+            AppProxyToken = "proxy-token", Timeout = 5
         };
 
-        var call = service.ChangePassword(new LogInResult { Account = { AccountId = "A-1" } }, "old", "new");
-        var (request, envelope) = await Answer(listener, 200,
-            $"<ChangePasswordResponse xmlns=\"{XNS.tempuri}\"><ChangePasswordResult>InvalidCurrentPassword</ChangePasswordResult></ChangePasswordResponse>");
+        var result = await service.ChangePassword(new LogInResult { Account = { AccountId = "A-1" } }, "old", "new");
 
-        Assert.Equal(ChangePasswordState.InvalidCurrentPassword, (await call).ChangePasswordState);
-        Assert.EndsWith("/AppService.svc", request.Url!.AbsolutePath);
+        Assert.Equal(ChangePasswordState.InvalidCurrentPassword, result.ChangePasswordState);
+        var request = Assert.Single(requests);
+        Assert.Equal("appservice.test", request.Host);
+        Assert.EndsWith("/AppService.svc", request.Path);
         Assert.Equal("\"http://tempuri.org/IAppService/ChangePassword\"", request.Headers["SOAPAction"]);
         Assert.Equal("Bearer proxy-token", request.Headers["Authorization"]);
         foreach (var (name, value) in new[] { ("UserName", "app-user"), ("Token", "app-token"), ("Version", "2.1"), ("AppId", "app-id"),
@@ -60,8 +63,8 @@ public class LanviNixWebServiceTests
         {
             Assert.Equal(value, request.Headers[name]);
         }
-        Assert.Null(request.Headers["AppKey"]);
-        var xMethod = envelope.Element(XNS.soap + "Body")!.Element(XNS.tempuri + "ChangePassword")!;
+        Assert.False(request.Headers.ContainsKey("AppKey"));
+        var xMethod = request.Envelope.Element(XNS.soap + "Body")!.Element(XNS.tempuri + "ChangePassword")!;
         var checkCode = xMethod.Element(XNS.tempuri + "CheckCode")!.Value;
         Assert.Equal("old", new CryptoHelper("app-key").Decrypt(xMethod.Element(XNS.tempuri + "CurrentPassword")!.Value, checkCode));
         var xAccountId = xMethod.Element(XNS.tempuri + "LogInResult")!.Element(XNS.ewo + "Account")!.Element(XNS.ewo + "AccountId")!;
@@ -69,16 +72,24 @@ public class LanviNixWebServiceTests
     }
 
     [Fact]
-    public async Task ASoapFaultMakesTheCallThrow()
+    public async Task ASoapFaultIsLoggedAndMakesTheCallThrow()
     {
-        var (listener, url) = Listen();
-        using var _ = listener;
-        var service = new AppService(NullLogger.Instance) { BaseUrl = url, AppKey = "app-key" };
+        var (listener, _) = await Listen(500, "<s:Fault><faultcode>s:Client</faultcode><faultstring>No such language</faultstring></s:Fault>");
+        await using var _ = listener;
+        var logger = new ListLogger();
+        var service = new AppService(logger) { BaseUrl = listener.Urls.First(), AppKey = "app-key" };
 
-        var call = service.GetSupportUri(LanguageOptions.GB);
-        await Answer(listener, 500, "<s:Fault><faultcode>s:Client</faultcode><faultstring>No such language</faultstring></s:Fault>");
+        var error = await Assert.ThrowsAsync<Exception>(() => service.GetSupportUri(LanguageOptions.GB));
 
-        var error = await Assert.ThrowsAsync<Exception>(() => call);
         Assert.Contains("No such language", error.Message);
+        Assert.Contains(logger, message => message.Contains("No such language"));
+    }
+
+    class ListLogger : List<string>, ILogger
+    {
+        public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+        public bool IsEnabled(LogLevel logLevel) => true;
+        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception, Func<TState, Exception?, string> formatter) =>
+            Add(formatter(state, exception));
     }
 }
