@@ -8,22 +8,20 @@ namespace lanviNix.Webservice;
 
 #region Appservice webservice
 /// <summary>
-/// This class is a wrapper around one static LanviNixWebService shared by every AppService instance.
-/// Setting a property on any instance changes the connection settings for all of them.
+/// This class is a wrapper around a LanviNixWebService of its own, so each AppService instance
+/// keeps its own connection settings.
 /// </summary>
 public class AppService
 {
     const string Interface = "IAppService";
     const string ServiceUrl = "/RicohlanviNixWebservices/AppService.svc";
     /// <summary>
-    /// The field is static, so every AppService instance writes its settings into this one object.
-    /// The logger set by the most recently constructed instance is the one used for every call.
+    /// Each AppService instance writes its settings and its logger into its own client.
     /// </summary>
-    static LanviNixWebService ws = new LanviNixWebService();
+    LanviNixWebService ws = new LanviNixWebService();
     /// <summary>
-    /// Each setter stores the value locally and also passes it to the shared client, so the getter
-    /// returns what was last set through this instance. The shared client may hold a newer value
-    /// set through another instance.
+    /// Each setter stores the value locally and also passes it to the client, so the getter
+    /// returns what was last set through this instance.
     /// </summary>
     public string BaseUrl
     {
@@ -113,8 +111,7 @@ public class AppService
     IWebProxy _proxy;
 
     /// <summary>
-    /// The logger goes onto the static client, so constructing a new AppService replaces the logger
-    /// for calls made through existing instances too.
+    /// The logger goes onto this instance's client and is used for its calls.
     /// </summary>
     public AppService(Microsoft.Extensions.Logging.ILogger logger)
     {
@@ -444,8 +441,7 @@ public class AppService
     /// <summary>
     /// This fills loginResult.Account in place and returns the same object. Every encrypted field
     /// is decrypted with the CheckCode from the response. Each Enum.Parse throws if its element is
-    /// missing or holds an unknown name. PagePerSheetPreference is not read here, so it keeps its
-    /// default.
+    /// missing or holds an unknown name.
     /// </summary>
     private static LogInResult MapAccount(CryptoHelper cryptoHelper, XElement result, string? checkCode, LogInResult loginResult)
     {
@@ -473,6 +469,7 @@ public class AppService
         loginResult.Account.MpPrintingPreferences.ChangingStapleEnabled = xPrintingPreferences.GetBoolean("ChangingStapleEnabled","false");
         loginResult.Account.MpPrintingPreferences.ColorPreference = (ColorPreference)Enum.Parse(typeof(ColorPreference), xPrintingPreferences.GetString("ColorPreference"));
         loginResult.Account.MpPrintingPreferences.DuplexPreference = (DuplexPreference)Enum.Parse(typeof(DuplexPreference), xPrintingPreferences.GetString("DuplexPreference"));
+        loginResult.Account.MpPrintingPreferences.PagePerSheetPreference = (PagesPerSheetPreference)Enum.Parse(typeof(PagesPerSheetPreference), xPrintingPreferences.GetString("PagePerSheetPreference"));
         loginResult.Account.MpPrintingPreferences.StaplePreference = (StaplePreference)Enum.Parse(typeof(StaplePreference), xPrintingPreferences.GetString("StaplePreference"));
         loginResult.Account.PersonallanviNixId = cryptoHelper.Decrypt(xAccount.GetString("PersonallanviNixId"), checkCode);
         loginResult.Account.PersonalPrinterName = cryptoHelper.Decrypt(xAccount.GetString("PersonalPrinterName"), checkCode);

@@ -48,8 +48,10 @@ public class AppServiceTests : IAsyncLifetime
         probe.Start();
         var port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        service.BaseUrl = $"http://127.0.0.1:{port}";
-        Assert.False(await service.Connect());
+        // A second instance elsewhere leaves the first one's settings alone.
+        var elsewhere = new AppService(NullLogger.Instance) { BaseUrl = $"http://127.0.0.1:{port}" };
+        Assert.False(await elsewhere.Connect());
+        Assert.True(await service.Connect());
     }
 
     [Fact]
@@ -87,7 +89,8 @@ public class AppServiceTests : IAsyncLifetime
         Assert.Equal(UpdateAccountState.Succeeded, await service.UpdateAccount(logInResult));
 
         var account = (await service.ReadAccount("ACC-1001")).Account;
-        Assert.Equal((LanguageOptions.NL, ColorPreference.Color), (account.Language, account.MpPrintingPreferences.ColorPreference));
+        Assert.Equal((LanguageOptions.NL, ColorPreference.Color, PagesPerSheetPreference.One),
+            (account.Language, account.MpPrintingPreferences.ColorPreference, account.MpPrintingPreferences.PagePerSheetPreference));
         Assert.Equal("jd@example.com", Assert.Single(account.Aliasses).EmailAlias);
     }
 

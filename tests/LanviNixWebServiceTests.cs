@@ -7,17 +7,11 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 
-// AppService keeps one static connection, so the tests that set it must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace lanviNix.Webservice.Tests;
 
-public class LanviNixWebServiceTests : IDisposable
+public class LanviNixWebServiceTests
 {
     record Request(Dictionary<string, string> Headers, string Host, string Path, XElement Envelope);
-
-    // The shared connection keeps the proxy for every later call, so it is cleared after each test.
-    public void Dispose() => _ = new AppService(NullLogger.Instance) { Proxy = null! };
 
     /// <summary>
     /// A listener on 127.0.0.1 that keeps each request and answers it with the body given.
