@@ -23,6 +23,7 @@ namespace System.IO
       }
 
       // The file may be removed by its owner while we wait, so existence is checked again.
+      fileInfo.Refresh();
       if (!fileInfo.Exists)
       {
         return; // If File doesn't exist there is no need to delete.
