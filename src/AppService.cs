@@ -376,13 +376,13 @@ public class AppService
             {
                 try
                 {
-                    var value = x.GetString("Name", "") ?? "";
-                    var name = x.GetString("Value", "") ?? "";
+                    var name = x.GetString("Name", "") ?? "";
+                    var value = x.GetString("Value", "") ?? "";
                     // Dictionary.Add throws on a duplicate key, and the catch skips it, so the
                     // first entry for a name wins. For example, two items both named "OK" keep
                     // only the first text. Two items with no Name both map to "", and only the
                     // first is kept.
-                    languageTable.Add(value, name);
+                    languageTable.Add(name, value);
                 }
                 catch (Exception)
                 {
