@@ -252,12 +252,9 @@ public class AppService
         var cryptoHelper = new CryptoHelper(AppKey);
         var currentPass = cryptoHelper.Encrypt(currentPassword);
         var newPass = cryptoHelper.Encrypt(newPassword);
-        // The vector is read from the same instance that encrypted both passwords, so all three
-        // values belong together.
-        var vector = cryptoHelper.vector;
 
         var xParams = new XElement("parameters");
-        xParams.Add(new XElement("CheckCode", vector));
+        xParams.Add(new XElement("CheckCode", cryptoHelper.vector));
         xParams.Add(new XElement("CurrentPassword", currentPass));
         xParams.Add(CreateLogInResult(logInResult, cryptoHelper));
         xParams.Add(new XElement("NewPassword", newPass));
@@ -299,7 +296,7 @@ public class AppService
             else
                 return false;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             return false;
         }
@@ -318,7 +315,7 @@ public class AppService
         var xParams = new XElement("parameters");
         xParams.Add(new XElement("LanguageOptions", languageOption.ToString()));
         var xDoc = await ws.CallSoapMethod(ServiceUrl, Interface, "GetConditionsUri", xParams);
-        return xDoc.GetString("Uri", "") ?? "";
+        return xDoc.GetString("Uri", "");
     }
 
     /// <summary>
@@ -339,7 +336,7 @@ public class AppService
             {
                 // The response's Name element goes into ListItem.Value and its Value element goes
                 // into ListItem.Text. Each missing element becomes "".
-                var item = new ListItem { Value = x.GetString("Name", "") ?? "" , Text = x.GetString("Value", "") ?? "", Enabled=true };
+                var item = new ListItem { Value = x.GetString("Name", ""), Text = x.GetString("Value", ""), Enabled=true };
                 LanguagesItemList.Add(item);
             }
         }
@@ -376,8 +373,8 @@ public class AppService
             {
                 try
                 {
-                    var name = x.GetString("Name", "") ?? "";
-                    var value = x.GetString("Value", "") ?? "";
+                    var name = x.GetString("Name", "");
+                    var value = x.GetString("Value", "");
                     // Dictionary.Add throws on a duplicate key, and the catch skips it, so the
                     // first entry for a name wins. For example, two items both named "OK" keep
                     // only the first text. Two items with no Name both map to "", and only the
@@ -398,7 +395,7 @@ public class AppService
         var xParams = new XElement("parameters");
         xParams.Add(new XElement("LanguageOptions", languageOption.ToString()));
         var xDoc = await ws.CallSoapMethod(ServiceUrl, Interface, "GetSupportUri", xParams);
-        return xDoc.GetString("Uri", "") ?? "";
+        return xDoc.GetString("Uri", "");
     }
 
     #endregion Transfer functions
@@ -411,9 +408,8 @@ public class AppService
     public async Task<LogInResult> Login(string username, string password)
     {
         var cryptoHelper = new CryptoHelper(AppKey);
-        var vector = cryptoHelper.vector;
         var xParams = new XElement("parameters");
-        xParams.Add(new XElement("CheckCode", vector));
+        xParams.Add(new XElement("CheckCode", cryptoHelper.vector));
         xParams.Add(new XElement("Password", cryptoHelper.Encrypt(password)));
         xParams.Add(new XElement("Username", cryptoHelper.Encrypt(username)));
 
@@ -504,9 +500,8 @@ public class AppService
         // plain-text id.
         var loginResult = new LogInResult { LoginState = LogInState.LoggedIn, Account = new (){AccountId = accountId}};
         var cryptoHelper = new CryptoHelper(AppKey);
-        var vector = cryptoHelper.vector;
         var xParams = new XElement("parameters");
-        xParams.Add(new XElement("CheckCode", vector));
+        xParams.Add(new XElement("CheckCode", cryptoHelper.vector));
         xParams.Add(CreateLogInResult(loginResult, cryptoHelper));
         var xDoc = await ws.CallSoapMethod(ServiceUrl, Interface, "ReadAccount", xParams);
         var result = xDoc.GetElement("LogInResult");
@@ -774,7 +769,7 @@ public class AppService
 
             return kioskAccountResult;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
             return new KioskAccountResult();
         }
@@ -793,8 +788,8 @@ public class AppService
         {
             printCapabilityItemList.Add(new PrintCapabilitiesItem
             {
-                Value = x.GetString("Value", "") ?? "",
-                Text = x.GetString("Text", "") ?? ""
+                Value = x.GetString("Value", ""),
+                Text = x.GetString("Text", "")
             });
         }
         return printCapabilityItemList.ToArray();
