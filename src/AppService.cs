@@ -188,7 +188,7 @@ public class AppService
 
         // The root element has no namespace, while its children use XNS.ewo. The attribute
         // declares that namespace on the root.
-        var xLogInResult = new XElement("LogInResult", new XAttribute(XNamespace.Xmlns + "XNS.ewo", XNS.ewo.NamespaceName));
+        var xLogInResult = new XElement("LogInResult", new XAttribute(XNamespace.Xmlns + "ewo", XNS.ewo.NamespaceName));
         xLogInResult.Add(xAccount);
         xLogInResult.Add(new XElement(XNS.ewo + "LdapAuthenticated", logInResult.LdapAuthenticated));
         xLogInResult.Add(new XElement(XNS.ewo + "LoginState", logInResult.LoginState.ToString()));
