@@ -29,17 +29,9 @@ namespace lanviNix.Webservice.Tools
             return new XElement(
                 element.Name.LocalName,
                 element.Nodes().Select(e => e.NodeType == System.Xml.XmlNodeType.Element ? (e as XElement)?.WithoutNameSpaces() ?? new XElement("null") : e),
-                ((Func<XElement, IEnumerable<XAttribute>>)(e =>
-                {
-                    if (!e.HasAttributes)
-                    {
-                        return Enumerable.Empty<XAttribute>();
-                    }
-                    // Namespace declarations are dropped. Two attributes with the same local name
-                    // in different namespaces would collide here and throw
-                    // InvalidOperationException.
-                    return e.Attributes().Where(a => !a.IsNamespaceDeclaration).Select(a => new XAttribute(a.Name.LocalName, a.Value));
-                })).Invoke(element)
+                // Namespace declarations are dropped. Two attributes with the same local name in
+                // different namespaces would collide here and throw InvalidOperationException.
+                element.Attributes().Where(a => !a.IsNamespaceDeclaration).Select(a => new XAttribute(a.Name.LocalName, a.Value))
             );
         }
 
