@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
-
 namespace lanviNix.Webservice.Classes
 {
     /// <summary>
@@ -12,27 +9,27 @@ namespace lanviNix.Webservice.Classes
         /// <summary>
         /// Duplex capabilities 
         /// </summary>
-        public PrintCapabilitiesItem[] Duplex { get; set; } = new List<PrintCapabilitiesItem>().ToArray();
+        public PrintCapabilitiesItem[] Duplex { get; set; } = Array.Empty<PrintCapabilitiesItem>();
 
         /// <summary>
         /// Color capabilities 
         /// </summary>
-        public PrintCapabilitiesItem[] Color { get; set; } = new List<PrintCapabilitiesItem>().ToArray();
+        public PrintCapabilitiesItem[] Color { get; set; } = Array.Empty<PrintCapabilitiesItem>();
 
         /// <summary>
         /// Papersize capabilities 
         /// </summary>
-        public PrintCapabilitiesItem[] PaperSize { get; set; } = new List<PrintCapabilitiesItem>().ToArray();
+        public PrintCapabilitiesItem[] PaperSize { get; set; } = Array.Empty<PrintCapabilitiesItem>();
 
         /// <summary>
         /// Paper orientation capabilities 
         /// </summary>
-        public PrintCapabilitiesItem[] PageOrientation { get; set; } = new List<PrintCapabilitiesItem>().ToArray();
+        public PrintCapabilitiesItem[] PageOrientation { get; set; } = Array.Empty<PrintCapabilitiesItem>();
 
         /// <summary>
         /// Stapling capabilities 
         /// </summary>
-        public PrintCapabilitiesItem[] Stapling { get; set; } = new List<PrintCapabilitiesItem>().ToArray();
+        public PrintCapabilitiesItem[] Stapling { get; set; } = Array.Empty<PrintCapabilitiesItem>();
     }
     public class PrintCapabilitiesItem
     {
